@@ -1,0 +1,22 @@
+using UnityEngine;
+using Newtonsoft.Json;
+
+/// <summary>
+/// Root of the dashboard reply. The constructor fills sadodata with default items.
+/// </summary>
+public class JsonData
+{
+
+    public SadoData sadodata { get; set; }
+
+    public JsonData()
+    {
+        sadodata = new SadoData();
+    }
+    #region auto
+    public static JsonData CreateFromJSON(string jsonString)
+    {
+        return JsonUtility.FromJson<JsonData>(jsonString);
+    }
+    #endregion
+}
