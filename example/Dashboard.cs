@@ -116,6 +116,8 @@ public static class Dashboard
         {
             switch (words.Length > 0 ? words[0] : "")
             {
+                case "":
+                    return;
                 case "wait":
                     Engine.Run(Number(words[1]));
                     return;

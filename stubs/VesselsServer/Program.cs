@@ -72,13 +72,13 @@ public static class VesselsServer
     static JObject Reply(JToken reading)
     {
         var map = new JObject();
-        foreach (var group in new[] { "navigation", "meteo", "tss" })
+        foreach (var group in ((JObject)reading).Properties().Where(p => p.Value is JObject))
         {
             var items = new JObject();
-            foreach (var field in ((JObject)reading[group]).Properties())
+            foreach (var field in ((JObject)group.Value).Properties())
                 items[field.Name] = Item(field.Name, (string)field.Value[0], (string)field.Value[1]);
             items["Date_Time"] = Item("Date_Time", (string)reading["time"], "UTC");
-            map[group] = items;
+            map[group.Name] = items;
         }
         return new JObject { ["sadodata"] = new JObject { ["map"] = map } };
     }
