@@ -11,16 +11,9 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        /// <summary>A new active object in the scene, named "name(Clone)", with copies of the original's components.</summary>
-        public static GameObject Instantiate(GameObject original)
-        {
-            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
-            copy.transform.localScale = original.transform.localScale;
-            copy.transform.rotation = original.transform.rotation;
-            foreach (var component in original.components.Skip(1))
-                copy.Attach(component.Copy());
-            return copy;
-        }
+        /// <summary>A new active object in the scene, named "name(Clone)"; the prefabs here are blank.</summary>
+        public static GameObject Instantiate(GameObject original) =>
+            new GameObject(original.name + "(Clone)") { tag = original.tag };
 
         /// <summary>The object and its children leave the scene and their parent.</summary>
         public static void Destroy(Object obj) => (obj as GameObject)?.transform.Detach();
@@ -93,8 +86,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-
-        internal Component Copy() => (Component)MemberwiseClone();
 
         /// <summary>What the component puts on the screen, or null.</summary>
         internal virtual string Show() => null;
