@@ -90,13 +90,14 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> Walk(IEnumerable<GameObject> objects, bool activeOnly)
+        /// <summary>The active ones of these objects, each followed by its active descendants.</summary>
+        internal static IEnumerable<GameObject> Walk(IEnumerable<GameObject> objects)
         {
             foreach (var o in objects.ToList())
-                if (!activeOnly || o.activeSelf)
+                if (o.activeSelf)
                 {
                     yield return o;
-                    foreach (var d in Walk(o.transform.children.Select(c => c.gameObject), activeOnly))
+                    foreach (var d in Walk(o.transform.children.Select(c => c.gameObject)))
                         yield return d;
                 }
         }
@@ -105,7 +106,7 @@ namespace UnityEngine
         public static string Screen()
         {
             var screen = new StringBuilder();
-            foreach (var o in Walk(roots, true))
+            foreach (var o in Walk(roots))
             {
                 var path = o.name;
                 for (var p = o.transform.parent; p != null; p = p.parent)

@@ -59,13 +59,13 @@ namespace UnityEngine
 
         /// <summary>Itself first, then its descendants in order; inactive objects are skipped.</summary>
         public T[] GetComponentsInChildren<T>() =>
-            Engine.Walk(new[] { this }, true).SelectMany(o => o.components.OfType<T>()).ToArray();
+            Engine.Walk(new[] { this }).SelectMany(o => o.components.OfType<T>()).ToArray();
 
         /// <summary>An active object; "A/B/C" is the object C whose parent is B whose parent is A.</summary>
         public static GameObject Find(string name)
         {
             var path = name.Split('/');
-            return Engine.Walk(Engine.roots, true).FirstOrDefault(o => EndsWith(o.transform, path));
+            return Engine.Walk(Engine.roots).FirstOrDefault(o => EndsWith(o.transform, path));
         }
 
         static bool EndsWith(Transform t, string[] path)
@@ -77,7 +77,7 @@ namespace UnityEngine
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.Walk(Engine.roots, true).Where(o => o.tag == tag).ToArray();
+            Engine.Walk(Engine.roots).Where(o => o.tag == tag).ToArray();
     }
 
     public class Component : Object
