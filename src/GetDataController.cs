@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Mapbox.Unity.Map;
 using Mapbox.Unity.Utilities;
@@ -198,12 +199,11 @@ public class GetDataController : MonoBehaviour
             {
                 var coordinates = item["coordinates"].InnerText;
                 // Line breaks become commas, so several tuples flatten into one array.
-                // "-8.5,42.1,0" gives [-8.5, 42.1, 0]. Convert.ToSingle parses in the current
-                // culture.
+                // "-8.5,42.1,0" gives [-8.5, 42.1, 0], parsed in the invariant culture.
                 var res = String.Join(",", Regex.Split(coordinates, @"(?:\r\n|\n|\r)"));
 
                 float[] myFloatArray =
-                  res.Split(',').Select(n => Convert.ToSingle(n)).ToArray();
+                  res.Split(',').Select(n => Convert.ToSingle(n, CultureInfo.InvariantCulture)).ToArray();
 
                 posiciones.Add(myFloatArray);
             }
@@ -244,7 +244,7 @@ public class GetDataController : MonoBehaviour
             var lat = posiciones[i][0];
 
             location.Set(lon, lat);
-            _locationStrings[i] = location[0] + "," + location[1];
+            _locationStrings[i] = location[0].ToString(CultureInfo.InvariantCulture) + "," + location[1].ToString(CultureInfo.InvariantCulture);
             _locations[i] = Conversions.StringToLatLon(_locationStrings[i]);
             var new1 = Instantiate(pointPrefab);
             new1.transform.localPosition = _map.GeoToWorldPosition(_locations[i]);

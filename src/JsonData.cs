@@ -16,7 +16,7 @@ public class JsonData
     #region auto
     public static JsonData CreateFromJSON(string jsonString)
     {
-        return JsonUtility.FromJson<JsonData>(jsonString);
+        return JsonConvert.DeserializeObject<JsonData>(jsonString);
     }
     #endregion
 }

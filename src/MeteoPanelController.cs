@@ -47,8 +47,10 @@ public class MeteoPanelController : MonoBehaviour
     void Update()
     {
 
-        // jsonData must already be assigned before the first frame. It is set only when GetMethod
-        // receives a reply. Values are shown as received, with no unit added.
+        // jsonData is set only when GetMethod receives a reply; until then the texts stay as they
+        // are. Values are shown as received, with no unit added.
+        if (SadoDashBoardController.jsonData == null)
+            return;
         _airTemperature.text = SadoDashBoardController.jsonData.sadodata.map.meteo.airTemperature.value;
 
         _airHumidity.text = SadoDashBoardController.jsonData.sadodata.map.meteo.airHumidity.value;

@@ -39,6 +39,8 @@ public class NavigationPanelController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (SadoDashBoardController.jsonData == null)
+            return;
         // Latitude is shown as degree-minute-second text, not the decimal value used on the map.
         _latitude.text = SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value;
 

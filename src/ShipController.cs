@@ -75,8 +75,8 @@ public class ShipController : MonoBehaviour
             if (SadoDashBoardController.ship != null && SadoDashBoardController.jsonData != null)
             {
                 // _center.x is the latitude and _center.y the longitude, both in decimal degrees.
-                _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString(), CultureInfo.InvariantCulture);
-                _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString(), CultureInfo.InvariantCulture);
+                _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 if (SadoDashBoardController.autoCenter==true)
                 {
                     _map.SetCenterLatitudeLongitude(_center);
@@ -87,7 +87,7 @@ public class ShipController : MonoBehaviour
             // must already be set before Start runs.
             if (SadoDashBoardController.ship.code != "All" && SadoDashBoardController.jsonData != null)
             {
-                SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value));
+                SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture));
             }
         }
     }
@@ -110,23 +110,22 @@ public class ShipController : MonoBehaviour
                 _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture);
                 var _latDEC = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value)).ToString("G9", CultureInfo.InvariantCulture);
                 var _lonDEC = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value)).ToString("G9", CultureInfo.InvariantCulture);
-                _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString("G9", CultureInfo.InvariantCulture));
-                _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString("G9", CultureInfo.InvariantCulture));
+                _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 _map.SetCenterLatitudeLongitude(_center);
                 _map.UpdateMap(_center);
             }
             if (SadoDashBoardController.ship.code != "All" && SadoDashBoardController.jsonData != null)
             {
                 _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture);
-                SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(_heading));
+                SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(_heading, CultureInfo.InvariantCulture));
             }
-        } else {
-            // With autoCenter off, jsonData is read with no null check, so data must already be
-            // loaded before the first frame.
+        } else if (SadoDashBoardController.jsonData != null) {
+            // With autoCenter off, the model still follows each reading once the first has arrived.
             _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture);
-            _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString("G9", CultureInfo.InvariantCulture));
-            _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString("G9", CultureInfo.InvariantCulture));
-            SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(_heading));
+            _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+            SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(_heading, CultureInfo.InvariantCulture));
             _map.UpdateMap();
         }
 
@@ -163,7 +162,7 @@ public class ShipController : MonoBehaviour
             var _finalAngle = Convert.ToSingle(_heading);
             Vector3 _finalRotEulerAngles = new Vector3(90, _finalAngle, 0);
             Vector3 _initRotEulerAngles = _shipHES.transform.rotation.eulerAngles;
-            Quaternion _finalRotation = Quaternion.Euler(Vector3.Slerp(_shipHES.transform.rotation.eulerAngles, _finalRotEulerAngles, Time.deltaTime * 0.1f));
+            Quaternion _finalRotation = Quaternion.Slerp(_shipHES.transform.rotation, Quaternion.Euler(_finalRotEulerAngles), Time.deltaTime * 0.1f);
             _shipHES.transform.rotation = _finalRotation;
 
         }
@@ -176,7 +175,7 @@ public class ShipController : MonoBehaviour
                 _shipSDG.transform.position = _map.GeoToWorldPosition(_position);
                 var _finalAngle = Convert.ToSingle(_heading);
                 Vector3 _finalRotEulerAngles = new Vector3(90, _finalAngle, 0);
-                Quaternion _finalRotation = Quaternion.Euler(Vector3.Slerp(_shipSDG.transform.rotation.eulerAngles, _finalRotEulerAngles, Time.deltaTime * 0.1f));
+                Quaternion _finalRotation = Quaternion.Slerp(_shipSDG.transform.rotation, Quaternion.Euler(_finalRotEulerAngles), Time.deltaTime * 0.1f);
                 _shipSDG.transform.rotation = _finalRotation;
             }
             else if (_ship.code == "29GD")
@@ -188,7 +187,7 @@ public class ShipController : MonoBehaviour
                     _shipGDC.transform.position = _map.GeoToWorldPosition(_position);
                     var _finalAngle = Convert.ToSingle(_heading);
                     Vector3 _finalRotEulerAngles = new Vector3(90, _finalAngle, 0);
-                    Quaternion _finalRotation = Quaternion.Euler(Vector3.Slerp(_shipGDC.transform.rotation.eulerAngles, _finalRotEulerAngles, Time.deltaTime * 0.1f));
+                    Quaternion _finalRotation = Quaternion.Slerp(_shipGDC.transform.rotation, Quaternion.Euler(_finalRotEulerAngles), Time.deltaTime * 0.1f);
                     _shipGDC.transform.rotation = _finalRotation;
                 }
     }

@@ -29,8 +29,10 @@ public class TssPanelController : MonoBehaviour
 
     void Update()
     {
-        // Reads jsonData with no null check, so the readings must be loaded before this panel
-        // starts updating.
+        // jsonData is set only when GetMethod receives a reply; until then the texts stay as they
+        // are.
+        if (SadoDashBoardController.jsonData == null)
+            return;
         _salinity.text = SadoDashBoardController.jsonData.sadodata.map.tss.salinity.value;
         _temperature.text = SadoDashBoardController.jsonData.sadodata.map.tss.temperature.value;
         _fluor.text = SadoDashBoardController.jsonData.sadodata.map.tss.fluor.value;

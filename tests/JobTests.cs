@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Mapbox.Unity.Map;
@@ -35,9 +36,13 @@ public class JobTests
         Assert.Equal(2, Get<GetDataController>("Map")._spawnedObjects.Count);
     }
 
-    [Fact]
-    public void EveryTwoSecondsTheReadingIsFetchedAndAddsATrackPoint()
+    // ar-MA: a comma for the decimal point, and a minus sign of its own.
+    [Theory]
+    [InlineData("")]
+    [InlineData("ar-MA")]
+    public void EveryTwoSecondsTheReadingIsFetchedAndAddsATrackPoint(string culture)
     {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         Start(4.5f);
         Assert.Equal("42° 14' 24.5\" N", SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value);
         var points = Get<GetMethod>("Canvas")._spawnedObjects;
@@ -45,9 +50,12 @@ public class JobTests
         Assert.All(points, p => Near(Map.GeoToWorldPosition(hesperides), p.transform.position));
     }
 
-    [Fact]
-    public void TheLast24HoursArePlottedAndFollowTheZoom()
+    [Theory]
+    [InlineData("")]
+    [InlineData("ar-MA")]
+    public void TheLast24HoursArePlottedAndFollowTheZoom(string culture)
     {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         Start(1);
         var points = Get<GetDataController>("Map")._spawnedObjects;
         Assert.All(points, p => Assert.Equal("Track", p.transform.parent.name));
@@ -74,9 +82,12 @@ public class JobTests
         Assert.Equal("43° 54' 18\" N", Get<Text>("LatitudeData").text);
     }
 
-    [Fact]
-    public void TheShipModelStandsAtThePositionAndTurnsTowardsTheHeading()
+    [Theory]
+    [InlineData("")]
+    [InlineData("ar-MA")]
+    public void TheShipModelStandsAtThePositionAndTurnsTowardsTheHeading(string culture)
     {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         Start(1);
         Assert.Null(GameObject.Find("ShipSDG"));
         Assert.Null(GameObject.Find("ShipGDC"));
@@ -84,10 +95,11 @@ public class JobTests
         Assert.Equal(hesperides.x, Map.CenterLatitudeLongitude.x, 4);
         Assert.Equal(hesperides.y, Map.CenterLatitudeLongitude.y, 4);
         Near(Map.GeoToWorldPosition(hesperides), model.position);
-        var heading = new Vector3(90, 135, 0);
-        var before = (model.rotation.eulerAngles - heading).magnitude;
-        Engine.Run(1);
-        Assert.True((model.rotation.eulerAngles - heading).magnitude < before);
+        // From 330° the heading of 135° is nearer on through north.
+        model.rotation = Quaternion.Euler(new Vector3(90, 330, 0));
+        Engine.Frame();
+        Assert.Equal(90, model.rotation.eulerAngles.x, 3);
+        Assert.InRange(model.rotation.eulerAngles.y, 330.5f, 340);
     }
 
     [Fact]
@@ -101,7 +113,18 @@ public class JobTests
     [Fact]
     public void TheMeteoPanelShowsTheReading()
     {
-        Start(1);
+        var log = new StringWriter();
+        var stderr = Console.Error;
+        Console.SetError(log);
+        try
+        {
+            Start(1);
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal(new[] { "15.1", "84", "1013", "12.0", "310", "17.0", "315", "240", "480", "2026-12-18 06:00:00" },
             Texts("SadoDataMeteo/", "AirTemperature", "AirHumidity", "AirPressure", "WindSpeed", "WindFromDirection",
                 "WindSpeedGust", "WindFromDirectionGust", "SolarRadiation", "SolarRadiationPar", "Last"));

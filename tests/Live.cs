@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +19,13 @@ static class Live
     static readonly int port = FreePort();
     static HttpListener server;
 
-    static Live() => server = Serve();
+    static Live()
+    {
+        // The frames run on a blocked pool thread: enough threads are kept ready that the HTTP
+        // replies don't wait for the pool to grow (half a second a thread on a small machine).
+        ThreadPool.SetMinThreads(16, 16);
+        server = Serve();
+    }
 
     static int FreePort()
     {

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's value types and settings (UnityEngine) that the scripts call:
 // vectors, rotations, time, application and physics settings, the player log and JsonUtility
-// (handed on to Newtonsoft.Json). A rotation is kept as its Euler angles.
+// (handed on to Newtonsoft.Json). A rotation is kept as its Euler angles, in Unity's order: about z,
+// then x, then y.
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -30,21 +31,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
-        /// <summary>The direction turned by t of the angle between a and b; the length interpolated.</summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Math.Clamp(t, 0, 1);
-            float la = a.magnitude, lb = b.magnitude;
-            if (la < 1e-6f || lb < 1e-6f)
-                return a + (b - a) * t;
-            Vector3 from = a / la, to = b / lb;
-            var cos = Math.Clamp(from.x * to.x + from.y * to.y + from.z * to.z, -1, 1);
-            var across = to - from * cos;
-            var turned = across.magnitude < 1e-6f ? from
-                : from * (float)Math.Cos(Math.Acos(cos) * t) + across / across.magnitude * (float)Math.Sin(Math.Acos(cos) * t);
-            return turned * (la + (lb - la) * t);
-        }
-
         public override string ToString() => FormattableString.Invariant($"({x:0.###}, {y:0.###}, {z:0.###})");
     }
 
@@ -56,6 +42,39 @@ namespace UnityEngine
             new Quaternion { eulerAngles = new Vector3(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)) };
 
         static float Wrap(float angle) => (angle % 360 + 360) % 360;
+
+        /// <summary>Turns by t of the shorter arc between the two, through unit quaternions; at a pitch of ±90° z reads back as 0.</summary>
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Math.Clamp(t, 0, 1);
+            double[] p = Unit(a.eulerAngles), q = Unit(b.eulerAngles), r = new double[4];
+            var dot = p[0] * q[0] + p[1] * q[1] + p[2] * q[2] + p[3] * q[3];
+            // q and -q are one rotation: the sign picks the shorter arc.
+            double angle = Math.Acos(Math.Min(Math.Abs(dot), 1)), sign = dot < 0 ? -1 : 1;
+            double wp = 1 - t, wq = sign * t;
+            if (angle > 1e-9)
+            {
+                wp = Math.Sin((1 - t) * angle) / Math.Sin(angle);
+                wq = sign * Math.Sin(t * angle) / Math.Sin(angle);
+            }
+            for (var i = 0; i < 4; i++)
+                r[i] = wp * p[i] + wq * q[i];
+            double m12 = 2 * (r[1] * r[2] - r[3] * r[0]), m00 = 1 - 2 * (r[1] * r[1] + r[2] * r[2]), m20 = 2 * (r[0] * r[2] - r[3] * r[1]);
+            var locked = Math.Abs(m12) > 0.999999;
+            return Euler(new Vector3(Degrees(Math.Asin(Math.Clamp(-m12, -1, 1))),
+                Degrees(locked ? Math.Atan2(-m20, m00) : Math.Atan2(2 * (r[0] * r[2] + r[3] * r[1]), 1 - 2 * (r[0] * r[0] + r[1] * r[1]))),
+                locked ? 0 : Degrees(Math.Atan2(2 * (r[0] * r[1] + r[3] * r[2]), 1 - 2 * (r[0] * r[0] + r[2] * r[2])))));
+        }
+
+        /// <summary>(x, y, z, w) of the rotation about z, then x, then y.</summary>
+        static double[] Unit(Vector3 e)
+        {
+            double hx = e.x * Math.PI / 360, hy = e.y * Math.PI / 360, hz = e.z * Math.PI / 360;
+            double sx = Math.Sin(hx), cx = Math.Cos(hx), sy = Math.Sin(hy), cy = Math.Cos(hy), sz = Math.Sin(hz), cz = Math.Cos(hz);
+            return new[] { cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz };
+        }
+
+        static float Degrees(double radians) => (float)(radians * 180 / Math.PI);
     }
 
     public static class Mathf
@@ -89,7 +108,6 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json);
         public static string ToJson(object obj) => JsonConvert.SerializeObject(obj);
     }
 
