@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Mapbox.Unity.Map;
@@ -42,8 +41,7 @@ public class JobTests
     [InlineData("ar-MA")]
     public void EveryTwoSecondsTheReadingIsFetchedAndAddsATrackPoint(string culture)
     {
-        CultureInfo.CurrentCulture = new CultureInfo(culture);
-        Start(4.5f);
+        Start(4.5f, culture);
         Assert.Equal("42° 14' 24.5\" N", SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value);
         var points = Get<GetMethod>("Canvas")._spawnedObjects;
         Assert.Equal(3, points.Count);
@@ -55,8 +53,7 @@ public class JobTests
     [InlineData("ar-MA")]
     public void TheLast24HoursArePlottedAndFollowTheZoom(string culture)
     {
-        CultureInfo.CurrentCulture = new CultureInfo(culture);
-        Start(1);
+        Start(1, culture);
         var points = Get<GetDataController>("Map")._spawnedObjects;
         Assert.All(points, p => Assert.Equal("Track", p.transform.parent.name));
         Dashboard.Command("set SliderZoom 9");
@@ -87,8 +84,7 @@ public class JobTests
     [InlineData("ar-MA")]
     public void TheShipModelStandsAtThePositionAndTurnsTowardsTheHeading(string culture)
     {
-        CultureInfo.CurrentCulture = new CultureInfo(culture);
-        Start(1);
+        Start(1, culture);
         Assert.Null(GameObject.Find("ShipSDG"));
         Assert.Null(GameObject.Find("ShipGDC"));
         var model = GameObject.Find("ShipHES").transform;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -46,9 +47,10 @@ static class Live
 
     public static void RestartServer() => server = Serve();
 
-    /// <summary>A fresh start of the dashboard, run for that much game time.</summary>
-    public static void Start(float seconds)
+    /// <summary>A fresh start of the dashboard in that culture (the invariant one by default), run for that much game time.</summary>
+    public static void Start(float seconds, string culture = "")
     {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         Engine.Clear();
         SadoDashBoardController.jsonData = null;
         Dashboard.Build();
