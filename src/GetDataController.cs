@@ -194,8 +194,8 @@ public class GetDataController : MonoBehaviour
 
             // Unprefixed XPath matches only elements with no namespace under a root named
             // Document.
-            var json_data = xmlDocument.DocumentElement.SelectNodes("/Document/Placemark/Point");
-            foreach (XmlNode item in json_data)
+            var points = xmlDocument.DocumentElement.SelectNodes("/Document/Placemark/Point");
+            foreach (XmlNode item in points)
             {
                 var coordinates = item["coordinates"].InnerText;
                 // Line breaks become commas, so several tuples flatten into one array.
@@ -240,22 +240,22 @@ public class GetDataController : MonoBehaviour
         {
 
             var location = new Vector2d();
-            var lon = posiciones[i][1];
-            var lat = posiciones[i][0];
+            var lat = posiciones[i][1];
+            var lon = posiciones[i][0];
 
-            location.Set(lon, lat);
+            location.Set(lat, lon);
             _locationStrings[i] = location[0].ToString(CultureInfo.InvariantCulture) + "," + location[1].ToString(CultureInfo.InvariantCulture);
             _locations[i] = Conversions.StringToLatLon(_locationStrings[i]);
-            var new1 = Instantiate(pointPrefab);
-            new1.transform.localPosition = _map.GeoToWorldPosition(_locations[i]);
-            new1.transform.localScale = new Vector3(_spawnScale, _spawnScale, _spawnScale);
+            var spawnedPoint = Instantiate(pointPrefab);
+            spawnedPoint.transform.localPosition = _map.GeoToWorldPosition(_locations[i]);
+            spawnedPoint.transform.localScale = new Vector3(_spawnScale, _spawnScale, _spawnScale);
 
-            new1.transform.tag = "Point";
+            spawnedPoint.transform.tag = "Point";
             // Parents the point under the first object tagged Track. trackList[0] throws if there
             // is none.
             GameObject[] trackList = GameObject.FindGameObjectsWithTag("Track");
-            new1.transform.SetParent(trackList[0].transform);
-            _spawnedObjects.Add(new1);
+            spawnedPoint.transform.SetParent(trackList[0].transform);
+            _spawnedObjects.Add(spawnedPoint);
         }
     }
 
@@ -276,8 +276,8 @@ public class GetDataController : MonoBehaviour
     /// </summary>
     private float ConvertFromSexToDec(string _string)
     {
-        string[] hello2 = _string.Split(',');
-        return Convert.ToSingle(hello2[1]) + Convert.ToSingle(hello2[2]) / 60 + Convert.ToSingle(hello2[3]) / 3600;
+        string[] parts = _string.Split(',');
+        return Convert.ToSingle(parts[1]) + Convert.ToSingle(parts[2]) / 60 + Convert.ToSingle(parts[3]) / 3600;
     }
 
 

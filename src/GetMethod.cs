@@ -161,14 +161,14 @@ public class GetMethod : MonoBehaviour
         location.x = _position.x;
         location.y = _position.y;
 
-        var new1 = Instantiate(pointPrefab);
-        new1.transform.localPosition = _map.GeoToWorldPosition(location);
-        new1.transform.localScale = new Vector3(_spawnScale, _spawnScale, _spawnScale);
+        var spawnedPoint = Instantiate(pointPrefab);
+        spawnedPoint.transform.localPosition = _map.GeoToWorldPosition(location);
+        spawnedPoint.transform.localScale = new Vector3(_spawnScale, _spawnScale, _spawnScale);
 
-        new1.transform.tag = "Point";
+        spawnedPoint.transform.tag = "Point";
         GameObject[] trackList = GameObject.FindGameObjectsWithTag("Track");
-        new1.transform.SetParent(trackList[0].transform);
-        _spawnedObjects.Add(new1);
+        spawnedPoint.transform.SetParent(trackList[0].transform);
+        _spawnedObjects.Add(spawnedPoint);
 
         float[] point = new float[]{
                     Convert.ToSingle(location.x),

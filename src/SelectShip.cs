@@ -120,8 +120,8 @@ public class SelectShip : MonoBehaviour
         while (_goTrack.transform.childCount > 0)
         {
             //DELETE MIDDLE POINTS FROM TRACK
-            GameObject[] rootObject = GameObject.FindGameObjectsWithTag("Point");
-            foreach (GameObject o in rootObject)
+            GameObject[] points = GameObject.FindGameObjectsWithTag("Point");
+            foreach (GameObject o in points)
             {
                 Destroy(o);
             }

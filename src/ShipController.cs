@@ -134,13 +134,13 @@ public class ShipController : MonoBehaviour
         {
             // The loop always reads index 0; this works because SetShipIcon keeps at most one
             // entry in _ships.
-            var markert = _ships[0];
-            markert.transform.position = _map.GeoToWorldPosition(_center);
+            var marker = _ships[0];
+            marker.transform.position = _map.GeoToWorldPosition(_center);
             // The scale follows the zoom. With _spawnScale 30 and zoom equal to InitialZoom,
             // baseScale is 30 and the scale is sqrt(30*30) = 30.
             float baseScale = (_spawnScale * ((float)_map.Zoom / (float)_map.InitialZoom));
             var scale = (float)Math.Sqrt(_spawnScale * baseScale);
-            markert.transform.localScale = new Vector3(scale, scale, scale);
+            marker.transform.localScale = new Vector3(scale, scale, scale);
         }
     }
 

@@ -74,12 +74,12 @@ public class SpawnOnMap : MonoBehaviour
         count = _spawnedObjects.Count;
         for (int i = 0; i < count; i++)
         {
-            var markert = _spawnedObjects[i];
+            var marker = _spawnedObjects[i];
             // Markers and _locations are matched by index, so both must hold the same number of
             // entries.
             Vector2d _location = _locations[i];
-            markert.transform.localPosition = _map.GeoToWorldPosition(_location, true);
-            markert.transform.localScale = new Vector3(_spawnScale, _spawnScale, _spawnScale);
+            marker.transform.localPosition = _map.GeoToWorldPosition(_location, true);
+            marker.transform.localScale = new Vector3(_spawnScale, _spawnScale, _spawnScale);
         }
 
         // _ships holds at most one model; SetShipIcon is called here every frame, on top of the
@@ -87,9 +87,9 @@ public class SpawnOnMap : MonoBehaviour
         count = _sC._ships.Count;
         for (int i = 0; i < count; i++)
         {
-            var markert = _spawnedShips[0];
-            markert.transform.localPosition = _map.GeoToWorldPosition(_sC._center, true);
-            markert.transform.localScale = new Vector3(100, 100, 100);
+            var marker = _spawnedShips[0];
+            marker.transform.localPosition = _map.GeoToWorldPosition(_sC._center, true);
+            marker.transform.localScale = new Vector3(100, 100, 100);
 
             _sC.SetShipIcon(SadoDashBoardController.ship, _sC._center, Convert.ToSingle(Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
         }
