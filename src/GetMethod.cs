@@ -110,8 +110,8 @@ public class GetMethod : MonoBehaviour
         SadoDashBoardController.jsonData = JsonConvert.DeserializeObject<JsonData>(this.json);
 
         // x holds latitude and y longitude, the lat,lon order GeoToWorldPosition takes.
-        this.position.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-        this.position.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+        this.position.x = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value);
+        this.position.y = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value);
 
         AddPointToTrack(position);
     }

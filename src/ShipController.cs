@@ -75,8 +75,8 @@ public class ShipController : MonoBehaviour
             if (SadoDashBoardController.ship != null && SadoDashBoardController.jsonData != null)
             {
                 // _center.x is the latitude and _center.y the longitude, both in decimal degrees.
-                _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-                _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                _center.x = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value);
+                _center.y = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value);
                 if (SadoDashBoardController.autoCenter==true)
                 {
                     _map.SetCenterLatitudeLongitude(_center);
@@ -102,30 +102,27 @@ public class ShipController : MonoBehaviour
     void Update()
     {
         int count;
-        string _heading;
+        float _heading;
         if (SadoDashBoardController.autoCenter==true)
         {
             if (SadoDashBoardController.ship != null && SadoDashBoardController.jsonData != null)
             {
-                _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture);
-                var _latDEC = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value)).ToString("G9", CultureInfo.InvariantCulture);
-                var _lonDEC = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value)).ToString("G9", CultureInfo.InvariantCulture);
-                _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-                _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                _center.x = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value);
+                _center.y = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value);
                 _map.SetCenterLatitudeLongitude(_center);
                 _map.UpdateMap(_center);
             }
             if (SadoDashBoardController.ship.code != "All" && SadoDashBoardController.jsonData != null)
             {
-                _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture);
-                SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(_heading, CultureInfo.InvariantCulture));
+                _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture);
+                SetShipIcon(SadoDashBoardController.ship, _center, _heading);
             }
         } else if (SadoDashBoardController.jsonData != null) {
             // With autoCenter off, the model still follows each reading once the first has arrived.
-            _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture);
-            _center.x = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-            _center.y = Convert.ToSingle(ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value).ToString("G9", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-            SetShipIcon(SadoDashBoardController.ship, _center, Convert.ToSingle(_heading, CultureInfo.InvariantCulture));
+            _heading = Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture);
+            _center.x = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lat.value);
+            _center.y = ConvertFromSexToDec(SadoDashBoardController.jsonData.sadodata.map.navigation.lon.value);
+            SetShipIcon(SadoDashBoardController.ship, _center, _heading);
             _map.UpdateMap();
         }
 
@@ -138,7 +135,7 @@ public class ShipController : MonoBehaviour
             marker.transform.position = _map.GeoToWorldPosition(_center);
             // The scale follows the zoom. With _spawnScale 30 and zoom equal to InitialZoom,
             // baseScale is 30 and the scale is sqrt(30*30) = 30.
-            float baseScale = (_spawnScale * ((float)_map.Zoom / (float)_map.InitialZoom));
+            float baseScale = _spawnScale * (_map.Zoom / _map.InitialZoom);
             var scale = (float)Math.Sqrt(_spawnScale * baseScale);
             marker.transform.localScale = new Vector3(scale, scale, scale);
         }
@@ -159,9 +156,7 @@ public class ShipController : MonoBehaviour
             _shipSDG.SetActive(false);
             _shipGDC.SetActive(false);
             _shipHES.transform.position = _map.GeoToWorldPosition(_position);
-            var _finalAngle = Convert.ToSingle(_heading);
-            Vector3 _finalRotEulerAngles = new Vector3(90, _finalAngle, 0);
-            Vector3 _initRotEulerAngles = _shipHES.transform.rotation.eulerAngles;
+            Vector3 _finalRotEulerAngles = new Vector3(90, _heading, 0);
             Quaternion _finalRotation = Quaternion.Slerp(_shipHES.transform.rotation, Quaternion.Euler(_finalRotEulerAngles), Time.deltaTime * 0.1f);
             _shipHES.transform.rotation = _finalRotation;
 
@@ -173,8 +168,7 @@ public class ShipController : MonoBehaviour
                 _ships.Add(_shipSDG);
                 _shipGDC.SetActive(false);
                 _shipSDG.transform.position = _map.GeoToWorldPosition(_position);
-                var _finalAngle = Convert.ToSingle(_heading);
-                Vector3 _finalRotEulerAngles = new Vector3(90, _finalAngle, 0);
+                Vector3 _finalRotEulerAngles = new Vector3(90, _heading, 0);
                 Quaternion _finalRotation = Quaternion.Slerp(_shipSDG.transform.rotation, Quaternion.Euler(_finalRotEulerAngles), Time.deltaTime * 0.1f);
                 _shipSDG.transform.rotation = _finalRotation;
             }
@@ -185,8 +179,7 @@ public class ShipController : MonoBehaviour
                     _shipHES.SetActive(false);
                     _shipSDG.SetActive(false);
                     _shipGDC.transform.position = _map.GeoToWorldPosition(_position);
-                    var _finalAngle = Convert.ToSingle(_heading);
-                    Vector3 _finalRotEulerAngles = new Vector3(90, _finalAngle, 0);
+                    Vector3 _finalRotEulerAngles = new Vector3(90, _heading, 0);
                     Quaternion _finalRotation = Quaternion.Slerp(_shipGDC.transform.rotation, Quaternion.Euler(_finalRotEulerAngles), Time.deltaTime * 0.1f);
                     _shipGDC.transform.rotation = _finalRotation;
                 }

@@ -91,7 +91,7 @@ public class SpawnOnMap : MonoBehaviour
             marker.transform.localPosition = _map.GeoToWorldPosition(_sC._center, true);
             marker.transform.localScale = new Vector3(100, 100, 100);
 
-            _sC.SetShipIcon(SadoDashBoardController.ship, _sC._center, Convert.ToSingle(Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture).ToString("G", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
+            _sC.SetShipIcon(SadoDashBoardController.ship, _sC._center, Convert.ToSingle(SadoDashBoardController.jsonData.sadodata.map.navigation.htd.value, CultureInfo.InvariantCulture));
         }
     }
 }

@@ -25,7 +25,6 @@ public class Tools : MonoBehaviour
 
     public List<Vector2[]> BoundingBox()
     {
-        var temp = new List<Vector2[]>();
-        return temp;
+        return new List<Vector2[]>();
     }
 }
