@@ -70,7 +70,7 @@ public class ShipController : MonoBehaviour
         _shipGDC.SetActive(false);
         
         _map.SetZoom(SadoDashBoardController.zoomMapValue);
-        if (_shipHES != null && _shipSDG != null && _shipSDG != null)
+        if (_shipHES != null && _shipSDG != null && _shipGDC != null)
         {
             if (SadoDashBoardController.ship != null && SadoDashBoardController.jsonData != null)
             {
