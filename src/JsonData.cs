@@ -13,10 +13,8 @@ public class JsonData
     {
         sadodata = new SadoData();
     }
-    #region auto
     public static JsonData CreateFromJSON(string jsonString)
     {
         return JsonConvert.DeserializeObject<JsonData>(jsonString);
     }
-    #endregion
 }
