@@ -131,7 +131,7 @@ public class GetMethod : MonoBehaviour
     }
     private static string FormatJson(string json)
     {
-        return JsonUtility.ToJson(json).ToString();
+        return JsonUtility.ToJson(json);
     }
     /// <summary>
     /// Expects four space-separated parts: three numbers, each ending in one unit character, then a
